@@ -1,0 +1,16 @@
+using PelmeRex.PCL.Converters;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace PelmeRex.PCL.ViewCells
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class DeviceLogViewCell : ViewCell
+    {
+        public DeviceLogViewCell()
+        {
+            // Builds the grid from XAML; LabelGeneral must come from application resources.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+using PelmeRex.PCL.BaseClasses;
+using Xamarin.Forms.Xaml;
+
+namespace PelmeRex.PCL.Views
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class GeofencesListPage : ContentPageBase
+	{
+		public GeofencesListPage ()
+		{
+			// Builds the list and toolbar; Prism's AutowireViewModel supplies the binding context.
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using PelmeRex.PCL.BaseClasses;
+using Xamarin.Forms.Xaml;
+
+namespace PelmeRex.PCL.Views
+{
+    /// <summary>
+    /// The page for displaying, creating or editing POI's.
+    /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class POIDetailsPage : ContentPageBase
+    {
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        public POIDetailsPage()
+        {
+            // Builds the XAML layout, which also attaches the view model through Prism's
+            // AutowireViewModel.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using PelmeRex.PCL.BaseClasses;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace PelmeRex.PCL.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class POITypePage : ContentPageBase
+    {
+        public POITypePage()
+        {
+            // The XAML's Prism autowiring supplies the view model, so none is set here.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using PelmeRex.PCL.BaseClasses;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace PelmeRex.PCL.Views
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class TicketNewPage : ContentPageBase
+	{
+		public TicketNewPage ()
+		{
+			// Loading the XAML also sets the view model through Prism autowiring.
+			InitializeComponent ();
+		}
+	}
+}
