@@ -1,0 +1,7 @@
+namespace PelmeRex.Models.Request
+{
+    public class SetPersonalTrackerStatusRequest
+    {
+        public bool IsEnabled { get; set; }
+    }
+}

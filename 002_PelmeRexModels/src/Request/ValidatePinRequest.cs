@@ -1,0 +1,7 @@
+namespace PelmeRex.Models.Request
+{
+    public class ValidatePinRequest
+    {
+        public string PinHash { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace PelmeRex.Models.Response
+{
+    public class RegisterDeviceResponse
+    {
+        public string DeviceId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace PelmeRex.Models.Response
+{
+    public class ValidatePinResponse
+    {
+        public bool Success { get; set; }
+    }
+}

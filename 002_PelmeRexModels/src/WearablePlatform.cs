@@ -1,0 +1,8 @@
+namespace PelmeRex.Models
+{
+    public enum WearablePlatform
+    {
+        Android = 1,
+        IOS = 2,
+    }
+}
