@@ -26,22 +26,22 @@ namespace PelmeRex.PCL.Converters
                 case POIIcon.Camera:
                     return "poi_camera";
 
-                case POIIcon.Pin:
+                case POIIcon.Default:
                     return "poi_pin";
 
                 case POIIcon.Person:
                     return "poi_person";
 
-                case POIIcon.TriBlack:
+                case POIIcon.Triangle:
                     return "poi_triangle_black";
 
-                case POIIcon.TriGreen:
+                case POIIcon.TriangleGreen:
                     return "poi_triangle_green";
                 
-                case POIIcon.TriYellow:
+                case POIIcon.TriangleOrange:
                     return "poi_triangle_yellow";
 
-                case POIIcon.TriRed:
+                case POIIcon.TriangleRed:
                     return "poi_triangle_red";
 
                 // Unknown icons fall back to the pin image.

@@ -11,6 +11,12 @@ namespace PelmeRex.PCL.Helpers
 {
     internal static class HttpHelper
     {
+        /// <summary>
+        /// The back end's address: the environment variable PELMEREX_API when set, else the
+        /// production address.
+        /// </summary>
+        internal static readonly Uri BaseUri = new Uri(Environment.GetEnvironmentVariable("PELMEREX_API") ?? "https://apiv3.tracking.example/");
+
         #region Methods
 
         /// <summary>
@@ -28,11 +34,10 @@ namespace PelmeRex.PCL.Helpers
                     return default;
                 }
 				
-                string BASE_URI = "https://apiv3.tracking.example/";
 
-				// Checks that port 443 is reachable within a 5000 ms timeout before sending
-				// anything.
-				if (await CrossConnectivity.Current.IsRemoteReachable(BASE_URI, 443, 5000) == false)
+				// Checks that the address's port is reachable within a 5000 ms timeout before
+				// sending anything.
+				if (await CrossConnectivity.Current.IsRemoteReachable(BaseUri.Host, BaseUri.Port, 5000) == false)
 				{
 					return default;
 				}

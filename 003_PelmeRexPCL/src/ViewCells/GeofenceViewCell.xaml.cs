@@ -19,7 +19,7 @@ namespace PelmeRex.PCL.ViewCells
         /// </summary>
         void MenuItem_OnClicked(object sender, EventArgs e)
         {
-            ((GeofencesListPageViewModel)BindingContext).DeleteCommand.Execute(((MenuItem)sender).CommandParameter);
+            ((GeofencesListPageViewModel)Parent.BindingContext).DeleteCommand.Execute(((MenuItem)sender).CommandParameter);
         }
     }
 }

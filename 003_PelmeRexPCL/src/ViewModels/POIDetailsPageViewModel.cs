@@ -256,9 +256,9 @@ namespace PelmeRex.PCL.ViewModels
                 return new Command(async () =>
                 {
                     var param = new NavigationParameters();
-                    // Passes the icon already stored in the model, or Overig if there is none, not
+                    // Passes the icon already stored in the model, or Default if there is none, not
                     // the one currently selected on this page.
-                    param.Add("icon", _model?.Icon ?? POIIcon.Overig);
+                    param.Add("icon", _model?.Icon ?? POIIcon.Default);
                     await NavigationService.NavigateAsync("POITypePage", param);
                 });
             }

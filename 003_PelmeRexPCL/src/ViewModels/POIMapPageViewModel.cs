@@ -290,13 +290,13 @@ namespace PelmeRex.PCL.ViewModels
                     case POIIcon.Triangle:
                         pin.Icon = ImageHelper.GetImage(_device, "poi_triangle_black");
                         break;
-                    case POIIcon.GreenTriangle:
+                    case POIIcon.TriangleGreen:
                         pin.Icon = ImageHelper.GetImage(_device, "poi_triangle_green");
                         break;
-                    case POIIcon.YellowTriangle:
+                    case POIIcon.TriangleOrange:
                         pin.Icon = ImageHelper.GetImage(_device, "poi_triangle_yellow");
                         break;
-                    case POIIcon.RedTriangle:
+                    case POIIcon.TriangleRed:
                         pin.Icon = ImageHelper.GetImage(_device, "poi_triangle_red");
                         break;
                     // Standard and any unlisted icon fall back to the generic pin image.

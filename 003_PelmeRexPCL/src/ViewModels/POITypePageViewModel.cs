@@ -29,7 +29,7 @@ namespace PelmeRex.PCL.ViewModels
             else
             {
                 // Without an incoming icon, the picker starts at Standard.
-                SelectedIcon = POIIcon.Standard;
+                SelectedIcon = POIIcon.Default;
             }
         }
 

@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace PelmeRex.PCL.ViewCells
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class TicketMessageViewCell : ViewCell
+    {
+        public TicketMessageViewCell()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using PelmeRex.PCL.BaseClasses;
+using Xamarin.Forms.Xaml;
+
+namespace PelmeRex.PCL.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class LocateDevicePage : ContentPageBase
+    {
+        public LocateDevicePage()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using PelmeRex.PCL.BaseClasses;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace PelmeRex.PCL.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class LoginPage : ContentPageBase
+    {
+        public LoginPage()
+        {
+            InitializeComponent();
+            NavigationPage.SetHasNavigationBar(this, false);
+        }
+    }
+}
