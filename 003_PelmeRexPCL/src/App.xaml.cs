@@ -65,6 +65,7 @@ namespace PelmeRex.PCL
         public static void Signout()
         {
             AccountStore.Delete(_account, serviceId: "login");
+            _account = null;
         }
 
         /// <summary>
