@@ -108,15 +108,17 @@ namespace Android.OS
         /// Runs queued work and due timers on the calling thread until nothing is queued, no HTTP request
         /// is in flight and every async void method started here has finished; true then. Async work
         /// that posts nothing for quiet (QuietTime), such as a wait for the user, ends it early: false.
-        /// Exceptions of the work propagate (the app crashed).
+        /// Exceptions of the work propagate (the app crashed). With a limit it also ends (false) once
+        /// that long has passed, for apps that keep posting work (a polling loop never settles).
         /// </summary>
-        public static bool RunPending(TimeSpan? quiet = null)
+        public static bool RunPending(TimeSpan? quiet = null, TimeSpan? limit = null)
         {
             var previous = SynchronizationContext.Current;
             var loop = _loop;
             SynchronizationContext.SetSynchronizationContext(loop);
             _mainThread = Environment.CurrentManagedThreadId;
             var sinceWork = Stopwatch.StartNew();
+            var started = Stopwatch.StartNew();
             try
             {
                 while (true)
@@ -146,6 +148,8 @@ namespace Android.OS
                         return false;
                     else
                         Posted.WaitOne(10);
+                    if (limit.HasValue && started.Elapsed >= limit.Value)
+                        return false;
                 }
             }
             finally
