@@ -481,7 +481,7 @@ namespace PelmeRex.PCL.ViewModels
             // whatever the account type.
             if (statusLocation != PermissionStatus.Granted)
             {
-                await NavigationService.NavigateAsync("Onboarding1Page");
+                await NavigationService.NavigateAsync("Onboarding1Page", new NavigationParameters { { "isInit", _isInit } });
                 return;
             }
             // Only first-time setups of accounts ending in "politie.nl" are asked for a service

@@ -75,6 +75,11 @@ namespace Android.OS
         public static Activity Start(Assembly app)
         {
             var launcher = app.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+            // The main loop holds its thread while timers and replies come in on pool threads: enough of
+            // them keeps a cold start from delaying an awaited Task.Delay past QuietTime.
+            ThreadPool.SetMinThreads(Math.Max(16, Environment.ProcessorCount), 16);
+            // The last run's fingerprint prompt goes with it (its answer lands in the queue cleared below).
+            Plugins.Device.Phone.CancelFingerprint();
             lock (Lock)
             {
                 Queue.Clear();

@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using Android.Screen;
+using PelmeRex.Droid;
+using PelmeRex.PCL;
+using Plugins.Device;
+
+namespace PelmeRex.Tests
+{
+    /// <summary>
+    /// A new phone (its own data folder, nobody signed in) with the app started on the screen, and
+    /// the screen commands a user types to sign in.
+    /// </summary>
+    internal static class TestPhone
+    {
+        public const string Pin = "135799";
+
+        public static async Task<Screen> Start()
+        {
+            await TestBackEnd.EnsureStarted();
+            Phone.DataDir = Path.Combine(Path.GetTempPath(), "pelmerex-tests-" + Guid.NewGuid().ToString("N"));
+            App.Signout();
+            // A command waits for the app however long it takes (a cold first request may take
+            // longer than the screen's limit); no page of these jobs keeps polling.
+            Screen.Limit = TimeSpan.FromSeconds(30);
+            return Screen.Start(typeof(MainActivity).Assembly);
+        }
+
+        /// <summary>Starts the app again on the same phone.</summary>
+        public static Screen Restart() => Screen.Start(typeof(MainActivity).Assembly);
+
+        public static string Tap(this Screen screen, string text) => screen.Run("tap " + screen.NumberOf(text));
+
+        public static string EnterPin(this Screen screen, string pin)
+        {
+            string page = null;
+            foreach (var digit in pin)
+            {
+                page = screen.Tap(digit.ToString());
+            }
+            return page;
+        }
+
+        /// <summary>Logs in on LoginPage, then chooses the PIN; returns the page that follows.</summary>
+        public static string SignIn(this Screen screen, string email, string password)
+        {
+            screen.Run("type 1 " + email);
+            screen.Run("type 2 " + password);
+            screen.Tap("Inloggen");
+            screen.EnterPin(Pin);
+            return screen.EnterPin(Pin);
+        }
+    }
+}
