@@ -21,10 +21,16 @@ namespace PelmeRex.Tests
             await TestBackEnd.EnsureStarted();
             Phone.DataDir = Path.Combine(Path.GetTempPath(), "pelmerex-tests-" + Guid.NewGuid().ToString("N"));
             App.Signout();
-            // A command waits for the app however long it takes (a cold first request may take
-            // longer than the screen's limit); no page of these jobs keeps polling.
-            Screen.Limit = TimeSpan.FromSeconds(30);
             return Screen.Start(typeof(MainActivity).Assembly);
+        }
+
+        /// <summary>A new phone signed in with the admin seed account, on the main tabs.</summary>
+        public static async Task<Screen> MainTabs()
+        {
+            var screen = await Start();
+            screen.SignIn("beheer@pelmerex.nl", "Beheer01");
+            screen.Tap("Toestaan");
+            return screen;
         }
 
         /// <summary>Starts the app again on the same phone.</summary>

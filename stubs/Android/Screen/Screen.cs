@@ -72,7 +72,7 @@ namespace Android.Screen
             _shownFrom = Phone.ShownTexts.Count;
         }
 
-        /// <summary>How long one command may keep the app busy: a page with a polling loop never settles.</summary>
+        /// <summary>How long one command waits on an app that sits idle with work pending (no request in flight): a page with a polling loop never settles.</summary>
         public static TimeSpan Limit { get; set; } = TimeSpan.FromSeconds(1);
 
         /// <summary>The app's exceptions during the last command.</summary>

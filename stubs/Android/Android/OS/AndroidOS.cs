@@ -114,7 +114,8 @@ namespace Android.OS
         /// is in flight and every async void method started here has finished; true then. Async work
         /// that posts nothing for quiet (QuietTime), such as a wait for the user, ends it early: false.
         /// Exceptions of the work propagate (the app crashed). With a limit it also ends (false) once
-        /// that long has passed, for apps that keep posting work (a polling loop never settles).
+        /// the app has waited that long in all (no work running, no request in flight), for apps
+        /// that keep posting work (a polling loop never settles).
         /// </summary>
         public static bool RunPending(TimeSpan? quiet = null, TimeSpan? limit = null)
         {
@@ -123,7 +124,7 @@ namespace Android.OS
             SynchronizationContext.SetSynchronizationContext(loop);
             _mainThread = Environment.CurrentManagedThreadId;
             var sinceWork = Stopwatch.StartNew();
-            var started = Stopwatch.StartNew();
+            var waited = TimeSpan.Zero;
             try
             {
                 while (true)
@@ -152,8 +153,13 @@ namespace Android.OS
                     else if (sinceWork.Elapsed >= (_requests > 0 ? TimeSpan.FromSeconds(100) : quiet ?? QuietTime))
                         return false;
                     else
+                    {
+                        var wait = Stopwatch.StartNew();
                         Posted.WaitOne(10);
-                    if (limit.HasValue && started.Elapsed >= limit.Value)
+                        if (_requests <= 0)
+                            waited += wait.Elapsed;
+                    }
+                    if (limit.HasValue && waited >= limit.Value)
                         return false;
                 }
             }
