@@ -614,7 +614,7 @@ namespace Android.Screen
             if (map.MyLocationEnabled && Phone.Location is var own && own.HasValue)
                 lines.Add(indent + "  own location " + new Position(own.Value.Latitude, own.Value.Longitude));
             lines.AddRange(map.Pins.ToList().Select(pin => indent + "  " + Number(new Target { Tap = () => map.SendPinClicked(pin), Pin = pin, Map = map, Text = pin.Label })
-                + $"pin \"{pin.Label}\" at {pin.Position} icon {IconName(pin.Icon)}{(pin.IsDraggable ? " (draggable)" : "")}"));
+                + $"pin \"{pin.Label}\" at {pin.Position} icon {IconName(pin.Icon)}{(pin.Rotation != 0 ? $" turned {pin.Rotation:0.#} deg" : "")}{(pin.IsDraggable ? " (draggable)" : "")}"));
             lines.AddRange(map.Polygons.ToList().Select(polygon => indent + "  " + (polygon.IsClickable ? Number(new Target { Tap = () => map.SendPolygonClicked(polygon), Text = "polygon" }) : "")
                 + $"polygon of {polygon.Positions.Count} points: {string.Join("; ", polygon.Positions)}"));
             lines.AddRange(map.Circles.ToList().Select(circle => indent + $"  circle at {circle.Center} radius {circle.Radius.Meters:0.#} m"));
