@@ -486,10 +486,10 @@ namespace Android.Screen
                 case ProgressBar progress:
                     line = $"progress {progress.Progress * 100:0}%";
                     break;
-                // Decoration is left out: an image shows when it takes taps or its visibility is set (it shows a state, e.g. a check mark).
+                // Decoration is left out: an image shows when it takes taps, its visibility is set or its source is bound (it shows a state, e.g. a check mark).
                 case Image image:
                     line = tap != null ? Number(new Target { Tap = tap, Text = FileName(image.Source) }) + "image " + FileName(image.Source)
-                        : image.IsSet(VisualElement.IsVisibleProperty) ? "image " + FileName(image.Source) : null;
+                        : image.IsSet(VisualElement.IsVisibleProperty) || Bound(image, Image.SourceProperty) ? "image " + FileName(image.Source) : null;
                     break;
                 // The PCL's SegmentedControl: options (Children) with a Text, the chosen one in SelectedValue.
                 case View segments when segments.GetType().GetProperty("SelectedValue") is PropertyInfo selected && Property(segments, "Children") is IEnumerable children:
@@ -627,6 +627,13 @@ namespace Android.Screen
         #region Helpers
 
         private static string Flat(string text) => text == null ? "" : Regex.Replace(text.Trim(), @"\s*\r?\n\s*", " / ");
+
+        /// <summary>Whether a binding sets the property: Xamarin.Forms keeps it in the property's internal context.</summary>
+        private static bool Bound(BindableObject element, BindableProperty property)
+        {
+            var context = typeof(BindableObject).GetMethod("GetContext", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(element, new object[] { property });
+            return context?.GetType().GetField("Binding").GetValue(context) != null;
+        }
 
         private static string FileName(ImageSource source) => source is FileImageSource file ? file.File : source?.ToString() ?? "";
 
