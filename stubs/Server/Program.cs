@@ -34,6 +34,8 @@ public static class Program
         var store = Store.Load(
             builder.Configuration["seed"] ?? Path.Combine(AppContext.BaseDirectory, "seed.json"),
             TimeSpan.FromSeconds(builder.Configuration.GetValue("PELMEREX_TOKEN_SECONDS", 3600)));
+        // Tests started in process read the stored state through app.Services.
+        builder.Services.AddSingleton(store);
 
         var app = builder.Build();
         var api = app.MapGroup("/api");

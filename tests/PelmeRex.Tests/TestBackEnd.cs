@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using Plugins.Device;
 using Xunit;
 
@@ -20,6 +21,9 @@ namespace PelmeRex.Tests
         private static WebApplication _server;
 
         public static string Url { get; private set; }
+
+        /// <summary>The back end's state, as stored.</summary>
+        public static PelmeRex.Server.Store Store => _server.Services.GetRequiredService<PelmeRex.Server.Store>();
 
         public static async Task EnsureStarted()
         {
