@@ -16,10 +16,7 @@ namespace PelmeRex.Tests
         [Fact]
         public async Task LauncherShowsLoginWithoutAccountAndPincodeWithOne()
         {
-            await TestBackEnd.EnsureStarted();
-            App.Signout();
-
-            AndroidOS.Start(typeof(MainActivity).Assembly);
+            await TestPhone.Start();
             Assert.IsType<LoginPage>(Assert.IsAssignableFrom<NavigationPage>(Xamarin.Forms.Application.Current.MainPage).RootPage);
 
             var token = await AppServices.Login("agent@politie.nl", "Welkom01");
