@@ -129,6 +129,7 @@ namespace PelmeRex.PCL.ViewModels
                 // New points default to weekdays only: seven flags, one per day, with "1" meaning
                 // active and the last two days off.
                 SelectedDays = new[] { "1", "1", "1", "1", "1", "0", "0" };
+                Icon = POIIcon.Default;
                 _model = new POIModel();
             }
             else if (parameters.ContainsKey("poi"))
@@ -172,8 +173,8 @@ namespace PelmeRex.PCL.ViewModels
                 return new Command(async () =>
                 {
                     // On Android the current page is removed from the active tab's navigation
-                    // stack before popping back.
-                    if (Device.RuntimePlatform == Device.Android)
+                    // stack before popping back; opened modally (long press on the map) it goes back.
+                    if (Device.RuntimePlatform == Device.Android && Application.Current.MainPage.Navigation.ModalStack.Count == 0)
                     {
                         var navigation = ((TabbedPage)Application.Current.MainPage).CurrentPage.Navigation;
                         var currentPage = navigation.NavigationStack[navigation.NavigationStack.Count - 1];
@@ -256,9 +257,8 @@ namespace PelmeRex.PCL.ViewModels
                 return new Command(async () =>
                 {
                     var param = new NavigationParameters();
-                    // Passes the icon already stored in the model, or Default if there is none, not
-                    // the one currently selected on this page.
-                    param.Add("icon", _model?.Icon ?? POIIcon.Default);
+                    // Passes the icon currently selected on this page.
+                    param.Add("icon", Icon);
                     await NavigationService.NavigateAsync("POITypePage", param);
                 });
             }
