@@ -238,6 +238,8 @@ namespace PelmeRex.PCL.ViewModels
             await NavigationService.NavigateAsync("MapTypeSelectorPage", parameters);
         });
 
+        public ICommand TicketsCommand => new Command(async () => await NavigationService.NavigateAsync("TicketsListPage"));
+
         public ICommand SignoutCommand => new Command(async () =>
         {
             // The refresh token is read before App.Signout runs.

@@ -56,6 +56,11 @@ namespace PelmeRex.PCL.ViewModels
         public override void OnNavigatingTo(NavigationParameters parameters)
         {
             base.OnNavigatingTo(parameters);
+            // Coming back from TicketNewPage brings no parameters: the list stays until refreshed.
+            if ((NavigationMode)parameters["__NavigationMode"] == NavigationMode.Back)
+            {
+                return;
+            }
             // Both "messages" and "id" must be present; a missing id makes the int cast throw.
             _messages = new ObservableCollection<TicketMessageModel>((IEnumerable<TicketMessageModel>)parameters["messages"]);
             _id = (int)parameters["id"];

@@ -62,7 +62,8 @@ namespace PelmeRex.PCL.ViewModels
         #region Commands
 
         /// <summary>
-        /// This only navigates back; Message and Images are not sent anywhere from here.
+        /// Sends a typed message as a new message of the ticket, then navigates back. The images
+        /// are not sent: the ticket models carry no pictures.
         /// </summary>
         public ICommand SaveAndCloseCommand
         {
@@ -70,6 +71,12 @@ namespace PelmeRex.PCL.ViewModels
             {
                 return new Command(async () =>
                 {
+                    var ticket = string.IsNullOrEmpty(Message) ? null : await AppServices.GetTicket(_id);
+                    if (ticket != null)
+                    {
+                        ticket.Messages = new[] { new TicketMessageModel { Message = Message, MessageDate = System.DateTimeOffset.Now } };
+                        await AppServices.UpdateTicket(ticket);
+                    }
                     await NavigationService.GoBackAsync();
                 });
             }
