@@ -44,8 +44,19 @@ namespace PelmeRex.Tests
             });
             Assert.Equal("Bezig met laden...", AndroidOS.Dialogs.Single().FindViewById<TextView>(Resource.Id.message).Text);
 
+            // Dismissed: a dialog only hidden would stay attached.
             AndroidOS.Invoke(dialog.HideProgressDialog);
             Assert.Empty(AndroidOS.Dialogs);
+        }
+
+        [Fact]
+        public async Task DrawableImageIsReadFromItsFirstByte()
+        {
+            await TestPhone.Start();
+            using (var image = new DeviceImpl().GetImage("map_tracker"))
+            {
+                Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, new System.IO.BinaryReader(image).ReadBytes(4));
+            }
         }
     }
 }

@@ -54,6 +54,8 @@ namespace PelmeRex.Droid.Services
             var resultStream = new MemoryStream();
             // PNG is lossless, so the quality argument of 0 is ignored.
             bitMap.Compress(Bitmap.CompressFormat.Png, 0, resultStream);
+            // Rewound, so readers get the image from its first byte.
+            resultStream.Position = 0;
             return resultStream;
         }
     }

@@ -42,8 +42,9 @@ namespace PelmeRex.Droid.Services
             Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
             {
                 if (_dialog == null) return;
+                // Dismissed, not only hidden, so its window goes with the reference.
                 if (_dialog.IsShowing)
-                    _dialog.Hide();
+                    _dialog.Dismiss();
                 // Cleared even when not showing, so the next show builds a fresh dialog.
                 _dialog = null;
             });

@@ -166,7 +166,7 @@ namespace Android.Screen
                     // As AndroidOS.Back (which pumps without a limit): the top dialog takes the press, else the activity.
                     Settle(popup != null ? popup.Cancel : Phone.FingerprintAsking ? () => Phone.CancelFingerprint() : (Action)(() =>
                     {
-                        var dialog = AndroidOS.Dialogs.LastOrDefault();
+                        var dialog = AndroidOS.Dialogs.LastOrDefault(d => d.IsShowing);
                         if (dialog == null)
                             AndroidOS.CurrentActivity?.OnBackPressed();
                         else if (dialog.Cancelable)

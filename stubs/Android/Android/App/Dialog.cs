@@ -1,4 +1,4 @@
-// Stand-in for Android.App.Dialog (Mono.Android): a dialog the screen shows while it is showing (AndroidOS.Dialogs).
+// Stand-in for Android.App.Dialog (Mono.Android): a dialog the screen shows while it is showing; its window stays attached (AndroidOS.Dialogs) from Show until Dismiss or Cancel, hidden or not.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,16 +59,23 @@ namespace Android.App
             AndroidOS.Showing(this, true);
         }
 
+        /// <summary>Out of sight; the window stays attached.</summary>
         public void Hide()
+        {
+            IsShowing = false;
+        }
+
+        /// <summary>Closes the dialog and detaches its window.</summary>
+        public void Dismiss()
         {
             IsShowing = false;
             AndroidOS.Showing(this, false);
         }
 
-        /// <summary>The back button on a cancelable dialog: it closes and CancelEvent is raised.</summary>
+        /// <summary>The back button on a cancelable dialog: it is dismissed and CancelEvent is raised.</summary>
         public void Cancel()
         {
-            Hide();
+            Dismiss();
             CancelEvent?.Invoke(this, EventArgs.Empty);
         }
     }

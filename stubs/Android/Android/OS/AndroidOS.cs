@@ -60,7 +60,7 @@ namespace Android.OS
             get { lock (Lock) return Stack.LastOrDefault(); }
         }
 
-        /// <summary>The dialogs showing, oldest first.</summary>
+        /// <summary>The dialogs attached (shown and not dismissed, hidden or not), oldest first.</summary>
         public static IReadOnlyList<Dialog> Dialogs
         {
             get { lock (Lock) return Shown.ToArray(); }
@@ -177,7 +177,7 @@ namespace Android.OS
         {
             return Invoke(() =>
             {
-                var dialog = Dialogs.LastOrDefault();
+                var dialog = Dialogs.LastOrDefault(d => d.IsShowing);
                 if (dialog == null)
                     CurrentActivity?.OnBackPressed();
                 else if (dialog.Cancelable)
