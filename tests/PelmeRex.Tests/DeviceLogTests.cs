@@ -54,6 +54,38 @@ namespace PelmeRex.Tests
         }
 
         [Fact]
+        public async Task FailedLoadsCloseTheDialogKeepTheRowsAndTheFailedPageIsAskedForAgain()
+        {
+            var screen = await DeviceDetails();
+            await TestBackEnd.WhileStopped(() =>
+            {
+                var page = screen.Tap("Log overzicht");
+                Assert.Contains("list: no rows", page);
+                Assert.DoesNotContain("Bezig met", page);
+                Assert.DoesNotMatch("(?m)^! ", page);
+                page = screen.Run("back");
+                Assert.Contains("Geofences (2)", page);
+                Assert.DoesNotMatch("(?m)^! ", page);
+                return Task.CompletedTask;
+            });
+            TestPhone.ExpireToken();
+            screen.Tap("Log overzicht");
+            var scroll = "scroll " + screen.NumberOf("list");
+
+            await TestBackEnd.WhileStopped(() =>
+            {
+                var page = screen.Run(scroll);
+                Assert.Contains("rows 11-20 of 20", page);
+                Assert.DoesNotContain("Bezig met", page);
+                Assert.DoesNotMatch("(?m)^! ", page);
+                return Task.CompletedTask;
+            });
+            TestPhone.ExpireToken();
+            screen.Run(scroll);
+            Assert.Contains("rows 11-20 of 24", screen.Run(scroll));
+        }
+
+        [Fact]
         public async Task RouteOverviewDrawsTheLogsOfTheChosenRange()
         {
             var screen = await DeviceDetails();

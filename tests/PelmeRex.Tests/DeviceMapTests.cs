@@ -18,6 +18,8 @@ namespace PelmeRex.Tests
             var screen = await TestPhone.MainTabs();
             try
             {
+                // 1003 has moved on since its article 9 fence was armed: the circle stays where it was armed.
+                TestBackEnd.Store.FindDevice(TestBackEnd.Store.Authenticate("Bearer " + App.Token.AccessToken).Account, "1003").Position.Latitude = 51.93;
                 var timeLeft = Regex.Match(screen.Tap("PR-T2-1003"), @"(?m)^\d\d:\d\d$").Value;
                 Assert.Contains("356938035643811", screen.Tap("Details"));
                 var page = screen.Run("back");

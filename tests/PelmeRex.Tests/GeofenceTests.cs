@@ -52,10 +52,12 @@ namespace PelmeRex.Tests
 
                 screen.Tap("Volgende");
                 screen.Run($"type {screen.NumberOf("Omschrijving")} Thuis");
+                Assert.Contains("E-mailadres (1)", screen.Run($"type {screen.NumberOf("info@company.example")} Agent@Politie.NL"));
                 Assert.Contains("== GeofenceMapPage", screen.Tap("Opslaan"));
                 Assert.Contains("Thuis", screen.Tap("Sluiten"));
                 var saved = (await AppServices.GetGeofences("1001")).Geofences.Single(g => g.Description == "Thuis");
                 Assert.Equal(52.105, saved.Positions[0].Item1);
+                Assert.True(saved.MailNotificationEnabled);
             }
             finally
             {

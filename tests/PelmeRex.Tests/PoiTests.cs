@@ -1,3 +1,5 @@
+using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using Android.Screen;
@@ -45,6 +47,15 @@ namespace PelmeRex.Tests
 
                 Assert.Contains("== POIDetailsPage ==", screen.Run("press 52.09 5.12"));
                 Assert.Contains("== POIMapPage", screen.Tap("Sluiten"));
+
+                screen.Tap("Apparaten");
+                await TestBackEnd.WhileStopped(() =>
+                {
+                    var page = screen.Tap("POI");
+                    Assert.DoesNotContain("Bezig met", page);
+                    Assert.DoesNotMatch("(?m)^! ", page);
+                    return Task.CompletedTask;
+                });
             }
             finally
             {
@@ -103,9 +114,15 @@ namespace PelmeRex.Tests
                 AppSettings.Instance.POIDistance = 100;
                 Assert.DoesNotContain("Verwijderen", screen.Run("gps 52.0915 5.1135"));
                 AppSettings.Instance.POIDistance = 400;
+                var shown = Stopwatch.StartNew();
                 var page = screen.Run("gps 52.0915 5.1135");
                 Assert.Contains("Flitser", page);
                 Assert.DoesNotContain("Hoofdbureau", page);
+
+                // Left out of range within its 10 seconds, the point still closes by itself.
+                screen.Run("gps 52.2 5.3");
+                await Task.Delay(TimeSpan.FromSeconds(10.5) - shown.Elapsed);
+                Assert.DoesNotContain("Flitser", screen.Run("gps 52.2 5.3"));
             }
             finally
             {

@@ -35,6 +35,13 @@ namespace PelmeRex.Tests
         public async Task SettingsAreSavedOnLeavingTheTabAndReachTheServer()
         {
             var screen = await AgentTabs();
+            // Details that failed to load are not sent on leaving.
+            await TestBackEnd.WhileStopped(() => Task.FromResult(screen.Tap("Instellingen")));
+            TestPhone.ExpireToken();
+            screen.Tap("Apparaten");
+            Assert.Equal("+31612345678", Agent().PhoneNumber);
+            Assert.True(Agent().EmailNotificationsEnabled);
+
             Assert.Contains("Deel eigen locatie", screen.Tap("Instellingen"));
             screen.Run("type 8 0201234567");
             screen.Run("tap 9");

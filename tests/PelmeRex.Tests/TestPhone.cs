@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using Android.Screen;
+using Newtonsoft.Json;
 using PelmeRex.Droid;
 using PelmeRex.PCL;
 using Plugins.Device;
@@ -31,6 +32,17 @@ namespace PelmeRex.Tests
             screen.SignIn("beheer@pelmerex.nl", "Beheer01");
             screen.Tap("Toestaan");
             return screen;
+        }
+
+        /// <summary>
+        /// The back end started again by WhileStopped knows no session: an expired token makes the
+        /// app sign in again with its stored password.
+        /// </summary>
+        public static void ExpireToken()
+        {
+            var token = App.Token;
+            token.ExpirationDate = DateTime.UtcNow.AddMinutes(-1);
+            App.Account.Properties["token"] = JsonConvert.SerializeObject(token);
         }
 
         /// <summary>Starts the app again on the same phone.</summary>

@@ -34,6 +34,15 @@ namespace PelmeRex.Tests
 
             Assert.Contains("== TicketDetailsPage: Ticket 2", screen.Tap("Ticket 2"));
             screen.Run("back");
+            await TestBackEnd.WhileStopped(() =>
+            {
+                // A ticket that fails to load leaves no dialog: back on the list.
+                var page = screen.Tap("Ticket 2");
+                Assert.Contains("== TicketsListPage", page);
+                Assert.DoesNotContain("Bezig met", page);
+                Assert.DoesNotMatch("(?m)^! ", page);
+                return Task.CompletedTask;
+            });
             Assert.Contains("== TicketDetailsPage: Nieuw", screen.Tap("Nieuw"));
         }
 
@@ -83,6 +92,14 @@ namespace PelmeRex.Tests
                 Assert.DoesNotContain("Baken herstart", screen.Tap("Opslaan"));
                 Assert.Contains("Baken herstart", screen.Run("refresh 5"));
                 Assert.Contains("Baken herstart", (await AppServices.GetTicketMessages(2)).Select(message => message.Message));
+                // A refresh that fails keeps the messages shown.
+                await TestBackEnd.WhileStopped(() =>
+                {
+                    var page = screen.Run("refresh 5");
+                    Assert.Contains("Baken herstart", page);
+                    Assert.DoesNotMatch("(?m)^! ", page);
+                    return Task.CompletedTask;
+                });
             }
             finally
             {

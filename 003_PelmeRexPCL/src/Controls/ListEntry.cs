@@ -9,9 +9,8 @@ namespace PelmeRex.PCL.Controls
     public partial class ListEntry : Grid
     {
         /// <summary>
-        /// Title, MultiLine and IsReadOnly are plain CLR properties backed by fields, so setting
-        /// them in code never reaches these bindable properties or their change callbacks; only
-        /// bindings or SetValue drive the child views.
+        /// Title, MultiLine and IsReadOnly set in code are handed on to these bindable properties, so
+        /// their change callbacks drive the child views as bindings and SetValue do.
         /// </summary>
         public static readonly BindableProperty TitleProperty =
             BindableProperty.Create("Title", typeof(string), typeof(ListEntry), null, BindingMode.OneWay,
@@ -77,7 +76,7 @@ namespace PelmeRex.PCL.Controls
                 }
 
                 _title = value;
-                OnPropertyChanged("Title");
+                SetValue(TitleProperty, value);
             }
         }
 
@@ -93,7 +92,7 @@ namespace PelmeRex.PCL.Controls
                 }
 
                 _multiLine = value;
-                OnPropertyChanged("MultiLine");
+                SetValue(MultiLineProperty, value);
             }
         }
 
@@ -109,7 +108,7 @@ namespace PelmeRex.PCL.Controls
                 }
 
                 _isReadOnly = value;
-                OnPropertyChanged("IsReadOnly");
+                SetValue(IsReadOnlyProperty, value);
             }
         }
 

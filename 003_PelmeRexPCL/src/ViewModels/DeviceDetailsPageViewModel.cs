@@ -81,6 +81,12 @@ namespace PelmeRex.PCL.ViewModels
             // Spinner only for a manual refresh.
             IsLoading = !init;
             var items = await AppServices.GetDeviceDetails(_device.Id);
+            // A failed call (null) keeps the rows already shown.
+            if (items == null)
+            {
+                IsLoading = false;
+                return;
+            }
             // Only the row whose key matches this label, ignoring case, gets the SMS tap action;
             // if the server renames it, tapping the number does nothing.
             var phoneNumberCell = items.FirstOrDefault(x => x.Key.Equals("telefoonnummer", StringComparison.CurrentCultureIgnoreCase));
@@ -99,6 +105,11 @@ namespace PelmeRex.PCL.ViewModels
 
             var article9Data = await AppServices.GetArticle9Data(_device.Id);
             var geofenceData = await AppServices.GetGeofences(_device.Id);
+            if (article9Data == null || geofenceData == null)
+            {
+                IsLoading = false;
+                return;
+            }
             if (article9Data.IsEnabled)
             {
                 var row = new DeviceDetailModel

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using PelmeRex.Models.Models;
@@ -66,7 +67,8 @@ namespace PelmeRex.PCL.ViewModels
             base.OnNavigatingTo(parameters);
             _id = parameters["id"].ToString();
             _dialog.ShowProgressDialog("Bezig met ophalen logs...", null);
-            var logs = new ObservableCollection<DeviceLogModel>(await AppServices.GetDeviceLogs(_id, PageIndex));
+            // A failed fetch (null) starts an empty list.
+            var logs = new ObservableCollection<DeviceLogModel>(await AppServices.GetDeviceLogs(_id, PageIndex) ?? new List<DeviceLogModel>());
             ItemSource = logs;
             _dialog.HideProgressDialog();
         }
@@ -78,11 +80,15 @@ namespace PelmeRex.PCL.ViewModels
                 return new Command(async () =>
                 {
                     _dialog.ShowProgressDialog("Bezig met ophalen logs...", null);
-                    // Incremented before the call and never rolled back, so a failed or empty
-                    // fetch still moves on to the following page next time.
+                    // Incremented before the call and rolled back when the fetch fails (null), so
+                    // that page is asked for again next time; an empty page still moves on.
                     PageIndex++;
                     var logs = await AppServices.GetDeviceLogs(_id, PageIndex);
-                    foreach (var deviceLogModel in logs)
+                    if (logs == null)
+                    {
+                        PageIndex--;
+                    }
+                    foreach (var deviceLogModel in logs ?? new List<DeviceLogModel>())
                     {
                         // Appending item by item keeps the existing list and scroll position
                         // instead of replacing the source.

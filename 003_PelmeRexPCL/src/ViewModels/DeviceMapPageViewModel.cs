@@ -288,7 +288,7 @@ namespace PelmeRex.PCL.ViewModels
                     var success = await AppServices.EditQuickFence(_deviceViewModel.Id);
                     if (success)
                     {
-                        QuickFences.Add(DrawCircleFence(false));
+                        QuickFences.Add(DrawCircleFence(false, args.Pin.Position));
                         SubscribeButtonText = "Afmelden";
                         IsQuickfenceActivated = true;
                     }
@@ -473,6 +473,8 @@ namespace PelmeRex.PCL.ViewModels
             if (_article9TimerRunning) return;
             if (TimeLeft.TotalSeconds <= 0)
                 return;
+            // Set before the first tick, so a second load within that second starts no timer.
+            _article9TimerRunning = true;
 
             // Ticks once per second. The timer stops once TimeLeft reaches zero or the page stops
             // being active, and only reaching zero clears _article9TimerRunning.
@@ -513,8 +515,7 @@ namespace PelmeRex.PCL.ViewModels
                 };
 
                 Pins.Add(devicePin);
-                // The centre is set only when the pin is first created, so new fence circles stay
-                // at this first position.
+                // The centre is set only when the pin is first created.
                 CenterPosition = devicePosition;
             }
             else
@@ -524,23 +525,24 @@ namespace PelmeRex.PCL.ViewModels
             }
 
             var quickfence = QuickFences.FirstOrDefault();
-            // The server's arm coordinates decide whether the fence circle is shown. A fence added
-            // by tapping the device is replaced or removed here on the next poll.
+            // The server's arm coordinates decide whether the fence circle is shown, and where. A
+            // fence added by tapping the device is replaced or removed here on the next poll.
             if (response.ArmLatitude.HasValue && response.ArmLongiude.HasValue)
             {
+                var armPosition = new Position(response.ArmLatitude.Value, response.ArmLongiude.Value);
                 SubscribeButtonText = response.IsSubscribed ? "Afmelden" : "Aanmelden";
                 // An armed fence counts as a quick fence only when it is not in Article 9 mode. It
                 // is then drawn in the Article 9 colours.
                 IsQuickfenceActivated = !response.IsArticle9;
                 if (quickfence == null)
                 {
-                    QuickFences.Add(DrawCircleFence(response.IsArticle9));
+                    QuickFences.Add(DrawCircleFence(response.IsArticle9, armPosition));
                 }
                 else
                 {
                     // Replaces the item instead of editing it, so the bound map gets a replace
                     // notification with the new colours and centre.
-                    QuickFences[0] = DrawCircleFence(response.IsArticle9);
+                    QuickFences[0] = DrawCircleFence(response.IsArticle9, armPosition);
                 }
             }
             else if (quickfence != null)
@@ -556,15 +558,14 @@ namespace PelmeRex.PCL.ViewModels
         }
 
         /// <summary>
-        /// The circle is centred on CenterPosition, not on the latest device fix. In this class
-        /// CenterPosition is set only when the device pin is first created. The radius is always 75
-        /// metres.
+        /// The circle is centred on the given position: where the fence is armed. The radius is
+        /// always 75 metres.
         /// </summary>
-        private Circle DrawCircleFence(bool isArticle9)
+        private Circle DrawCircleFence(bool isArticle9, Position center)
         {
             return new Circle
             {
-                Center = CenterPosition,
+                Center = center,
                 Radius = Distance.FromMeters(75),
                 FillColor = (Color)Application.Current.Resources[isArticle9 ? "Article9Fill" : "QuickfenceFill"],
                 StrokeColor = (Color)Application.Current.Resources[isArticle9 ? "Article9Stroke" : "QuickfenceStroke"],

@@ -205,6 +205,11 @@ namespace PelmeRex.PCL.ViewModels
                     }
                     return count;
                 }
+                // No text is no valid number either.
+                if (_init)
+                {
+                    IsPhoneEnabled = false;
+                }
                 return 0;
             }
         }
@@ -215,7 +220,7 @@ namespace PelmeRex.PCL.ViewModels
                 if (!string.IsNullOrEmpty(Email))
                 {
                     var regex = new Regex(
-                        "^(?(\")(\".+?(?<!\\\\)\"@)|(([0-9a-z]((\\.(?!\\.))|[-!#\\$%&'\\*\\+/=\\?\\^`\\{\\}\\|~\\w])*)(?<=[0-9a-z])@))(?(\\[)(\\[(\\d{1,3}\\.){3}\\d{1,3}\\])|(([0-9a-z][-\\w]*[0-9a-z]*\\.)+[a-z0-9][\\-a-z0-9]{0,22}[a-z0-9]))$");
+                        "^(?(\")(\".+?(?<!\\\\)\"@)|(([0-9a-z]((\\.(?!\\.))|[-!#\\$%&'\\*\\+/=\\?\\^`\\{\\}\\|~\\w])*)(?<=[0-9a-z])@))(?(\\[)(\\[(\\d{1,3}\\.){3}\\d{1,3}\\])|(([0-9a-z][-\\w]*[0-9a-z]*\\.)+[a-z0-9][\\-a-z0-9]{0,22}[a-z0-9]))$", RegexOptions.IgnoreCase);
                     var count = 0;
                     foreach (var address in Email.Split(';'))
                     {
@@ -231,6 +236,10 @@ namespace PelmeRex.PCL.ViewModels
                         IsEmailEnabled = count > 0;
                     }
                     return count;
+                }
+                if (_init)
+                {
+                    IsEmailEnabled = false;
                 }
                 return 0;
             }

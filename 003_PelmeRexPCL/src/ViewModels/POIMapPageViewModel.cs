@@ -221,16 +221,22 @@ namespace PelmeRex.PCL.ViewModels
         /// </summary>
         private void StartTimer()
         {
+            // Kept here, as leaving the point's range clears LastAutoShownPOI within the 10 seconds.
+            var autoShownPOI = LastAutoShownPOI;
             System.Threading.Tasks.Task.Run(async () =>
             {
                await System.Threading.Tasks.Task.Delay(TimeSpan.FromSeconds(10));
-                // If the user closes the panel, SelectedPOI becomes null and this check leaves the
-                // state alone.
-                if (SelectedPOI != null && SelectedPOI.Id == LastAutoShownPOI.Id)
+                // The selection is read and changed on the main thread, as the bound panel is.
+                Device.BeginInvokeOnMainThread(() =>
                 {
-                    //User didnt interact with poi (clicking on X would have reseted the selectedpoi) so closing poi is allowed.
-                    SelectedPOI = null;
-                }
+                    // If the user closes the panel, SelectedPOI becomes null and this check leaves the
+                    // state alone.
+                    if (SelectedPOI != null && SelectedPOI.Id == autoShownPOI.Id)
+                    {
+                        //User didnt interact with poi (clicking on X would have reseted the selectedpoi) so closing poi is allowed.
+                        SelectedPOI = null;
+                    }
+                });
             });
         }
         
@@ -268,8 +274,9 @@ namespace PelmeRex.PCL.ViewModels
             // Init again.
             Pins.Clear();
             
+            // A failed call (null) leaves the map without points until the next load.
             var pois = await AppServices.GetPOIs();
-            foreach (var point in pois)
+            foreach (var point in pois ?? new List<POIModel>())
             {
                 var pin = new Pin()
                 {

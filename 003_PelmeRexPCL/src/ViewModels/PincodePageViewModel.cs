@@ -543,6 +543,10 @@ namespace PelmeRex.PCL.ViewModels
                     {
                         _dialog.ShowProgressDialog("Bezig met inloggen...");
                         isAuthenticated = await AppServices.SignInWithTouchId();
+                        if (!isAuthenticated)
+                        {
+                            Reset(true);
+                        }
                     }
                 }
             }
@@ -582,10 +586,7 @@ namespace PelmeRex.PCL.ViewModels
                     await NavigationService.NavigateAsync(new Uri("/LoginPage", UriKind.Absolute));
                 }
             }
-            else
-            {
-                Reset(true);
-            }
+            // A failed sign-in is reset where it failed; a cancelled fingerprint leaves the screen as it was.
             _dialog.HideProgressDialog();
         }
     }

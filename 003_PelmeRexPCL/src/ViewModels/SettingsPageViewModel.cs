@@ -23,6 +23,7 @@ namespace PelmeRex.PCL.ViewModels
         private string _personalNumber;
         private string _phoneNumber;
         private bool _emailNotification;
+        private bool _accountDetailsLoaded;
         private bool _showCustomDeviceNames;
         private int _poiDistance;
         private bool _shareOwnLocation;
@@ -213,6 +214,7 @@ namespace PelmeRex.PCL.ViewModels
             {
                 this.PhoneNumber = response.PhoneNumber;
                 this.EmailNotification = response.EmailNotificationsEnabled;
+                _accountDetailsLoaded = true;
             }
             _dialog.HideProgressDialog();
         }
@@ -228,8 +230,12 @@ namespace PelmeRex.PCL.ViewModels
             AppSettings.Instance.BackgroundMonitoringPOI = this.BackgroundMonitoringPOI;
             AppSettings.Instance.ShowCustomDeviceNames = this.ShowCustomDeviceNames;
           
-            // Account details are sent on every exit, even if they were never loaded.
-            await AppServices.UpdateAccountDetails(this.PhoneNumber, this.EmailNotification);
+            // Account details are sent on every exit once they have been loaded, so a failed or
+            // unfinished first load never overwrites the stored ones.
+            if (_accountDetailsLoaded)
+            {
+                await AppServices.UpdateAccountDetails(this.PhoneNumber, this.EmailNotification);
+            }
         }
 
         public ICommand SelectMapTypeCommand => new Command(async () =>

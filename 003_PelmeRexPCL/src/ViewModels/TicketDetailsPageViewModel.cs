@@ -126,9 +126,14 @@ namespace PelmeRex.PCL.ViewModels
             if (id.HasValue)
             {
                 _dialog.ShowProgressDialog("Bezig met laden...");
-                // If loading throws, the progress dialog stays open because HideProgressDialog is
-                // never reached.
                 var ticket = await AppServices.GetTicket(id.Value);
+                // A failed load (null) has no ticket to show: back to the list.
+                if (ticket == null)
+                {
+                    _dialog.HideProgressDialog();
+                    await NavigationService.GoBackAsync();
+                    return;
+                }
 
                 TicketModel = new TicketListModel
                 {

@@ -86,15 +86,15 @@ namespace PelmeRex.PCL.ViewModels
         public ICommand RefreshData
         {
             get {
-                // IsLoading drives the pull-to-refresh indicator; if the fetch throws it stays
-                // true.
+                // IsLoading drives the pull-to-refresh indicator; a failed fetch (null) keeps the
+                // messages shown.
                 return new Command(async () =>
                 {
                     IsLoading = true;
 
                     // The list is reloaded from the server, so messages added on TicketNewPage
                     // only appear after a refresh.
-                    _messages = new ObservableCollection<TicketMessageModel>(await AppServices.GetTicketMessages(_id));
+                    _messages = new ObservableCollection<TicketMessageModel>(await AppServices.GetTicketMessages(_id) ?? _messages.ToList());
                     GroupedMessages = new ObservableCollection<Grouping<string, TicketMessageModel>>(Sort(_messages).OrderByDescending(x => x.Key));
                     IsLoading = false;
                 });
