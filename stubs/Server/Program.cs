@@ -1,6 +1,6 @@
-// The stand-in for the tracking back end that the PelmeRex app talks to (DESIGN.md section 5).
+// The stand-in for the tracking back end that the PelmeRex app talks to.
 // An ASP.NET Core minimal API serving exactly the routes listed at the top of
-// 003_PelmeRexPCL/src/AppServices.cs from in-memory state loaded from seed.json beside it.
+// PelmeRex.PCL/AppServices.cs from in-memory state loaded from seed.json beside it.
 // Address: http://127.0.0.1:5080/ unless --urls or ASPNETCORE_URLS says otherwise.
 // Options: --seed FILE (another seed file); environment variable PELMEREX_TOKEN_SECONDS (access
 // token lifetime, default 3600).

@@ -6,7 +6,7 @@ using Xunit;
 namespace PelmeRex.Tests
 {
     /// <summary>
-    /// The device map (J9) on the screen, signed in with the admin seed account. The map polls for
+    /// The device map on the screen, signed in with the admin seed account. The map polls for
     /// ever, so every command on it waits Screen.Limit (1 s). On 1001's map [5] is the device pin,
     /// [6] the LoRa pin and [7] the GSM pin.
     /// </summary>
