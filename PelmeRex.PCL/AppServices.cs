@@ -15,7 +15,7 @@ namespace PelmeRex.PCL
     /// <summary>
     /// The back end's API. Every call but Login goes through HttpHelper.SendAsync, which sends the
     /// bearer token and the "device_id" header and gives default on any failure.
-    /// Routes, relative to HttpHelper.BaseUri (the back end stand-in implements exactly these):
+    /// Routes, relative to HttpHelper.BaseUri:
     ///   POST   api/account/login                  { Username, Password } -> AuthenticationToken
     ///   POST   api/account/logout                 { RefreshToken }
     ///   GET    api/account                        -> AccountDetailsResponse

@@ -61,9 +61,9 @@ namespace PelmeRex.PCL
 
         private int MapTypeId
         {
-            // Stored under the key "MapType", not "MapTypeId". If nothing was saved, 0 is
-            // returned, which maps to the MapType whose value is 0.
-            get => Settings.GetValueOrDefault(nameof(MapType), 0);
+            // Stored under the key "MapType", not "MapTypeId". If nothing was saved, the map type
+            // is Street.
+            get => Settings.GetValueOrDefault(nameof(MapType), (int)MapType.Street);
             set => Settings.AddOrUpdateValue(nameof(MapType), value);
         }
 

@@ -13,11 +13,11 @@ namespace PelmeRex.Droid.Services
     {
         private readonly List<SecureString> _ss;
 
-        public void AppendChar(int c, int index = 0)
+        public void AppendChar(int number, int index = 0)
         {
-            // c goes through its decimal text, so only 0–9 work: 7 gives '7', 12 throws
+            // number goes through its decimal text, so only 0–9 work: 7 gives '7', 12 throws
             // FormatException.
-            _ss[index].AppendChar(Convert.ToChar(c.ToString()));
+            _ss[index].AppendChar(Convert.ToChar(number.ToString()));
         }
 
         public void RemoveChar(int charIndex, int index = 0)
@@ -52,10 +52,7 @@ namespace PelmeRex.Droid.Services
 
         public SecureStringImpl()
         {
-            var list = new List<SecureString>();
-            list.Add(new SecureString());
-            list.Add(new SecureString());
-            _ss = list;
+            _ss = new List<SecureString> { new SecureString(), new SecureString() };
         }
     }
 }

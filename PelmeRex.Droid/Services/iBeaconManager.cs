@@ -16,7 +16,7 @@ namespace PelmeRex.Droid.Services
         private readonly RangeNotifier _rangeNotifier;
 
         /// <summary>
-        /// Set elsewhere; while false, Start does nothing and IsRunning stays false.
+        /// Set by MainActivity once the beacon service has connected; while false, Start does nothing and IsRunning stays false.
         /// </summary>
         public static bool IsInitialized { get; set; }
 

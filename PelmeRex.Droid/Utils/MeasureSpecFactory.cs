@@ -7,8 +7,8 @@ namespace PelmeRex.Droid.Utils
         public static int GetSize(int measureSpec)
         {
             // The top two bits hold the mode, so masking them leaves the size.
-            const int mode = 3 << 30;
-            const int sizeMask = ~mode;
+            const int modeMask = 3 << 30;
+            const int sizeMask = ~modeMask;
             return measureSpec & sizeMask;
         }
 

@@ -15,7 +15,7 @@ namespace PelmeRex.PCL.Controls
 			this.BorderWidth = 2;
 			this.TextColor = Xamarin.Forms.Color.White;
 			this.FontFamily = "OpenSans";
-			this.FontSize = Xamarin.Forms.Device.RuntimePlatform == "iOS" ? 30 : 20;
+			this.FontSize = Xamarin.Forms.Device.RuntimePlatform == Xamarin.Forms.Device.iOS ? 30 : 20;
 		}
 
         protected override void OnSizeAllocated(double width, double height)

@@ -17,11 +17,9 @@ namespace PelmeRex.PCL.Converters
         {
             // Used to highlight the selected icon: true when the bound icon equals the icon given
             // as ConverterParameter.
-            POIIcon val = (POIIcon)value;
             // The parameter must be a POIIcon value; a string parameter from XAML would throw on
             // this cast.
-            int     par = (int)(POIIcon) parameter;
-            return (int)val == par;
+            return (POIIcon)value == (POIIcon)parameter;
         }
 
         /// <summary>

@@ -21,39 +21,39 @@ namespace PelmeRex.PCL.Converters
             string days = string.Empty;
             // The array must have at least seven entries; "1" means selected and any other value
             // means not selected.
-            string[] zones = (string[]) value;
+            string[] selectedDays = (string[]) value;
 
-            if (zones[0] == "1")
+            if (selectedDays[0] == "1")
             {
                 days += "Ma, ";
             }
 
-            if (zones[1] == "1")
+            if (selectedDays[1] == "1")
             {
                 days += "Di, ";
             }
 
-            if (zones[2] == "1")
+            if (selectedDays[2] == "1")
             {
                 days += "Wo, ";
             }
 
-            if (zones[3] == "1")
+            if (selectedDays[3] == "1")
             {
                 days += "Do, ";
             }
 
-            if (zones[4] == "1")
+            if (selectedDays[4] == "1")
             {
                 days += "Vr, ";
             }
 
-            if (zones[5] == "1")
+            if (selectedDays[5] == "1")
             {
                 days += "Za, ";
             }
 
-            if (zones[6] == "1")
+            if (selectedDays[6] == "1")
             {
                 days += "Zo, ";
             }

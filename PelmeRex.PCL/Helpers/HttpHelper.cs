@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
@@ -66,7 +67,7 @@ namespace PelmeRex.PCL.Helpers
 
                 // Success codes other than 200, such as 204, give default without reading the
                 // body.
-                if ((int) response.StatusCode != 200)
+                if (response.StatusCode != HttpStatusCode.OK)
                 {
                     return default;
                 }

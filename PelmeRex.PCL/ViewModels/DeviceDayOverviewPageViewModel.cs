@@ -148,10 +148,10 @@ namespace PelmeRex.PCL.ViewModels
 			Pins.Clear();
 			// Only the date part of each date is used, and the time is added to it. With both
 			// times at zero, the default range runs from midnight today to midnight tomorrow.
-			var list = await AppServices.GetDeviceLogs(_id, StartDate.Date + StartTime, EndDate.Date + EndTime);
+			var logs = await AppServices.GetDeviceLogs(_id, StartDate.Date + StartTime, EndDate.Date + EndTime);
 			// When there are no logs, the map stays cleared. The progress dialog must still be
 			// hidden here, because the normal path that hides it is skipped.
-			if (list == null || list.Count == 0)
+			if (logs == null || logs.Count == 0)
             {
 				_dialog.HideProgressDialog();
                 return;
@@ -163,13 +163,13 @@ namespace PelmeRex.PCL.ViewModels
             };
 			// The line is drawn in the order of the list. Each point gets a pin at the same
 			// position, labelled with its log time.
-			foreach (var item in list)
+			foreach (var log in logs)
 			{
-                var position = new Position(item.Latitude, item.Longitude);
+                var position = new Position(log.Latitude, log.Longitude);
                 line.Positions.Add(position);
                 Pins.Add(new Pin
                 {
-                    Label = $"Datum: {item.LogDate:dd-MM-yyyy HH:mm:ss}",
+                    Label = $"Datum: {log.LogDate:dd-MM-yyyy HH:mm:ss}",
 					Icon = ImageHelper.GetImage(_device, "map_fence_anchor"),
                     Anchor = new Point(0.5,0.5),
                     Position = position

@@ -228,10 +228,10 @@ namespace PelmeRex.PCL.ViewModels
 
         public ICommand SubscribeCommand => new Command(async () =>
         {
-            var success = await AppServices.Subscribe(_deviceViewModel.Id);
-            if (success.Success)
+            var response = await AppServices.Subscribe(_deviceViewModel.Id);
+            if (response.Success)
             {
-                SubscribeButtonText = success.IsSubscribed ? "Afmelden" : "Aanmelden";
+                SubscribeButtonText = response.IsSubscribed ? "Afmelden" : "Aanmelden";
             }
         });
 
@@ -445,9 +445,9 @@ namespace PelmeRex.PCL.ViewModels
             // until the next poll.
             Geofences.Clear();
             if (response == null) return;
-            foreach (var log in response.Geofences)
+            foreach (var geofence in response.Geofences)
             {
-                LoadGeofence(log);
+                LoadGeofence(geofence);
             }
         }
 

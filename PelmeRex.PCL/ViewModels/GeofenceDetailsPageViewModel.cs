@@ -254,7 +254,7 @@ namespace PelmeRex.PCL.ViewModels
                     // On Android the top page is removed from the current tab's stack before
                     // popping, so two pages leave the stack in one close; this assumes the main
                     // page is a TabbedPage.
-                    if (Device.RuntimePlatform == "Android")
+                    if (Device.RuntimePlatform == Device.Android)
                     {
                         var nav = ((TabbedPage)Application.Current.MainPage).CurrentPage.Navigation;
                         var page = nav.NavigationStack[nav.NavigationStack.Count - 1];

@@ -62,13 +62,13 @@ namespace PelmeRex.PCL.ViewModels
             IEnumerable<Position> corners = _geofence?.Positions.Select(p => new Position(p.Item1, p.Item2));
             if (_geofence == null)
             {
-                var device = await AppServices.GetDevicePosition(_deviceId);
-                if (device == null)
+                var position = await AppServices.GetDevicePosition(_deviceId);
+                if (position == null)
                 {
                     return;
                 }
-                corners = new[] { new Position(device.Latitude + NewFenceSize, device.Longitude - NewFenceSize), new Position(device.Latitude + NewFenceSize, device.Longitude + NewFenceSize),
-                                  new Position(device.Latitude - NewFenceSize, device.Longitude + NewFenceSize), new Position(device.Latitude - NewFenceSize, device.Longitude - NewFenceSize) };
+                corners = new[] { new Position(position.Latitude + NewFenceSize, position.Longitude - NewFenceSize), new Position(position.Latitude + NewFenceSize, position.Longitude + NewFenceSize),
+                                  new Position(position.Latitude - NewFenceSize, position.Longitude + NewFenceSize), new Position(position.Latitude - NewFenceSize, position.Longitude - NewFenceSize) };
             }
             foreach (var corner in corners)
             {

@@ -55,9 +55,9 @@ namespace PelmeRex.PCL.ViewModels
             }
         }
 
-        public ICommand ItemSelectedCommand => new Command<POIIcon>(args =>
+        public ICommand ItemSelectedCommand => new Command<POIIcon>(icon =>
         {
-            SelectedIcon = args;
+            SelectedIcon = icon;
         });
     }
 }

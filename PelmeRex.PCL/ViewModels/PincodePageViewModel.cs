@@ -297,8 +297,7 @@ namespace PelmeRex.PCL.ViewModels
                         // server, a new one goes through local validation.
                         if (_currentIndex == NumberOfPins)
                         {
-                            var initialized = AccountHelper.IsInitialized(App.Account);
-                            if (initialized)
+                            if (AccountHelper.IsInitialized(App.Account))
                             {
                                 await Authenticate(false);
                             }
@@ -381,8 +380,7 @@ namespace PelmeRex.PCL.ViewModels
             var pin = _ss.GetValue(_ssIndex);
             if (_ssIndex == 1)
             {
-                var pinEqual = pin == _ss.GetValue(0);
-                if (pinEqual)
+                if (pin == _ss.GetValue(0))
                 {
                     // Marks a first-time setup so OpenNextPage can route police accounts to the
                     // service-number onboarding.

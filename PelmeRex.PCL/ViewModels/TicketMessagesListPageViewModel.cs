@@ -73,13 +73,11 @@ namespace PelmeRex.PCL.ViewModels
         /// Sorting by date before GroupBy works because GroupBy keeps the original order within
         /// each group.
         /// </summary>
-        private static IEnumerable<Grouping<string, TicketMessageModel>> Sort(IEnumerable<TicketMessageModel> tickets)
+        private static IEnumerable<Grouping<string, TicketMessageModel>> Sort(IEnumerable<TicketMessageModel> messages)
         {
-            IEnumerable<Grouping<string, TicketMessageModel>> sortedData =
-                tickets.OrderByDescending(ticket => ticket.MessageDate)
-                .GroupBy(ticket => ticket.NameSort)
+            return messages.OrderByDescending(message => message.MessageDate)
+                .GroupBy(message => message.NameSort)
                 .Select(messageGroup => new Grouping<string, TicketMessageModel>(messageGroup.Key, messageGroup));
-            return sortedData;
         }
 
         #region Commands

@@ -12,7 +12,7 @@ namespace PelmeRex.PCL.Views
 
             // Only Android gets a fixed search bar height of 50; other platforms keep their
             // default sizing.
-            if (Device.RuntimePlatform == "Android")
+            if (Device.RuntimePlatform == Device.Android)
                 SearchBar.HeightRequest = 50;
         }
     }

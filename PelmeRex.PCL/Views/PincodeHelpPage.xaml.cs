@@ -24,11 +24,10 @@ namespace PelmeRex.PCL.Views
 
             if (Xamarin.Forms.Device.Idiom == Xamarin.Forms.TargetIdiom.Tablet)
             {
-                // Side padding centres a MaxWidth-wide column plus 15 on each side; a width of
-                // 1000 with MaxWidth 600 gives 215.
-                var pmw = Xamarin.Forms.Application.Current.MainPage.Width / 2 - App.MaxWidth / 2 + 15;
+                // Side padding centres a MaxWidth-wide column plus 15 on each side.
+                var sidePadding = Xamarin.Forms.Application.Current.MainPage.Width / 2 - App.MaxWidth / 2 + 15;
                 // Bottom padding is the height beyond MaxHeight, negative if the page is shorter.
-                MainPanel.Padding = new Xamarin.Forms.Thickness(pmw, 30, pmw, Xamarin.Forms.Application.Current.MainPage.Height - App.MaxHeight);
+                MainPanel.Padding = new Xamarin.Forms.Thickness(sidePadding, 30, sidePadding, Xamarin.Forms.Application.Current.MainPage.Height - App.MaxHeight);
             }
         }
         #endregion

@@ -41,8 +41,7 @@ namespace PelmeRex.PCL.Views
 
             if (Device.Idiom == TargetIdiom.Tablet)
             {
-                // Centres a column App.MaxWidth wide, e.g. width 1024, MaxWidth 400: 512 - 200 +
-                // 15 = 327.
+                // Centres a column App.MaxWidth wide, with 15 on each side.
                 var sidePadding = Application.Current.MainPage.Width / 2 - App.MaxWidth / 2 + 15;
                 MainPanel.Padding = new Thickness(sidePadding, 30, sidePadding,
                     Application.Current.MainPage.Height - App.MaxHeight);
