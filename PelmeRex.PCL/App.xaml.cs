@@ -52,7 +52,6 @@ namespace PelmeRex.PCL
         {
             get
             {
-                // A missing account gives User, and so does any role value other than exactly "1".
                 if (Account?.Properties["Role"] == "1")
                 {
                     return Role.Admin;
@@ -177,12 +176,9 @@ namespace PelmeRex.PCL
                  }
              };
 
-            // One connection string carries a secret per platform, and Analytics, Crashes and Push
-            // all start in this single call.
             AppCenter.Start("ios=<ios-app-secret>;" +
                    "android=<android-app-secret>",
                    typeof(Analytics), typeof(Crashes), typeof(Push));
-            // Verbose logging applies to every build that runs this line.
             AppCenter.LogLevel = Microsoft.AppCenter.LogLevel.Verbose;
             LogHelper.Event("App started");
         }

@@ -3,20 +3,7 @@ using System.ComponentModel;
 // ReSharper disable InconsistentNaming
 internal static class PropertyChangedEventArgsCache
 {
-    /// <summary>
-    /// Each field holds one shared, read-only PropertyChangedEventArgs. Raising a change with a
-    /// cached instance avoids allocating new event args on every property set. The fields are
-    /// static readonly, so every class in the assembly reuses the same objects. The string passed
-    /// to each constructor must equal the bound property's name character for character. Bindings
-    /// match on that exact text, so any difference means the view never updates. That includes
-    /// case, a leading underscore as in "_multiSelect", and spellings such as "IsThuesdaySelected"
-    /// or "IsSaterdaySelected".
-    /// </summary>
     internal static readonly PropertyChangedEventArgs _multiSelect = new PropertyChangedEventArgs("_multiSelect");
-    /// <summary>
-    /// The field name and its string are kept identical, so a field can be found from the name a
-    /// listener receives.
-    /// </summary>
     internal static readonly PropertyChangedEventArgs ActualSpeed = new PropertyChangedEventArgs("ActualSpeed");
     internal static readonly PropertyChangedEventArgs AddressSearch = new PropertyChangedEventArgs("AddressSearch");
     internal static readonly PropertyChangedEventArgs AutoCenterEnabled = new PropertyChangedEventArgs("AutoCenterEnabled");
@@ -32,10 +19,6 @@ internal static class PropertyChangedEventArgsCache
     internal static readonly PropertyChangedEventArgs EmailNotification = new PropertyChangedEventArgs("EmailNotification");
     internal static readonly PropertyChangedEventArgs EndDate = new PropertyChangedEventArgs("EndDate");
     internal static readonly PropertyChangedEventArgs EndTime = new PropertyChangedEventArgs("EndTime");
-    /// <summary>
-    /// One entry serves every class that has a property of this name. Renaming the property in only
-    /// one class means that class needs its own entry.
-    /// </summary>
     internal static readonly PropertyChangedEventArgs Geofences = new PropertyChangedEventArgs("Geofences");
     internal static readonly PropertyChangedEventArgs GroupedMessages = new PropertyChangedEventArgs("GroupedMessages");
     internal static readonly PropertyChangedEventArgs GroupedTickets = new PropertyChangedEventArgs("GroupedTickets");
@@ -45,20 +28,12 @@ internal static class PropertyChangedEventArgsCache
     internal static readonly PropertyChangedEventArgs Images = new PropertyChangedEventArgs("Images");
     internal static readonly PropertyChangedEventArgs ImageSource = new PropertyChangedEventArgs("ImageSource");
     internal static readonly PropertyChangedEventArgs Initialized = new PropertyChangedEventArgs("Initialized");
-    /// <summary>
-    /// Boolean flags get an entry each, and a listener sees only the name, never the old or new
-    /// value.
-    /// </summary>
     internal static readonly PropertyChangedEventArgs IsArticle9ModusActivated = new PropertyChangedEventArgs("IsArticle9ModusActivated");
     internal static readonly PropertyChangedEventArgs IsBusy = new PropertyChangedEventArgs("IsBusy");
     internal static readonly PropertyChangedEventArgs IsClosed = new PropertyChangedEventArgs("IsClosed");
     internal static readonly PropertyChangedEventArgs IsDetailsVisible = new PropertyChangedEventArgs("IsDetailsVisible");
     internal static readonly PropertyChangedEventArgs IsEmailEnabled = new PropertyChangedEventArgs("IsEmailEnabled");
     internal static readonly PropertyChangedEventArgs IsErrorVisible = new PropertyChangedEventArgs("IsErrorVisible");
-    /// <summary>
-    /// Each weekday has its own flag, so selecting several days raises several separate
-    /// notifications rather than one.
-    /// </summary>
     internal static readonly PropertyChangedEventArgs IsFridaySelected = new PropertyChangedEventArgs("IsFridaySelected");
     internal static readonly PropertyChangedEventArgs IsGeofenceDetailsVisible = new PropertyChangedEventArgs("IsGeofenceDetailsVisible");
     internal static readonly PropertyChangedEventArgs IsHybrideSelected = new PropertyChangedEventArgs("IsHybrideSelected");
@@ -81,10 +56,6 @@ internal static class PropertyChangedEventArgsCache
     internal static readonly PropertyChangedEventArgs ItemSelectedCommand = new PropertyChangedEventArgs("ItemSelectedCommand");
     internal static readonly PropertyChangedEventArgs ItemSource = new PropertyChangedEventArgs("ItemSource");
     internal static readonly PropertyChangedEventArgs Key = new PropertyChangedEventArgs("Key");
-    /// <summary>
-    /// Entries are sorted by ordinal string order, so names beginning with capitals like
-    /// "LastAutoShownPOI" sort by character code.
-    /// </summary>
     internal static readonly PropertyChangedEventArgs LastAutoShownPOI = new PropertyChangedEventArgs("LastAutoShownPOI");
     internal static readonly PropertyChangedEventArgs Lines = new PropertyChangedEventArgs("Lines");
     internal static readonly PropertyChangedEventArgs MapType = new PropertyChangedEventArgs("MapType");
@@ -97,9 +68,6 @@ internal static class PropertyChangedEventArgsCache
     internal static readonly PropertyChangedEventArgs PhoneNumber = new PropertyChangedEventArgs("PhoneNumber");
     internal static readonly PropertyChangedEventArgs PhoneNumbers = new PropertyChangedEventArgs("PhoneNumbers");
     internal static readonly PropertyChangedEventArgs PhoneNumbersCount = new PropertyChangedEventArgs("PhoneNumbersCount");
-    /// <summary>
-    /// Pin1 to Pin6 are six separate properties, one per position, each with its own notification.
-    /// </summary>
     internal static readonly PropertyChangedEventArgs Pin1 = new PropertyChangedEventArgs("Pin1");
     internal static readonly PropertyChangedEventArgs Pin2 = new PropertyChangedEventArgs("Pin2");
     internal static readonly PropertyChangedEventArgs Pin3 = new PropertyChangedEventArgs("Pin3");
@@ -111,9 +79,6 @@ internal static class PropertyChangedEventArgsCache
     internal static readonly PropertyChangedEventArgs POIDistance = new PropertyChangedEventArgs("POIDistance");
     internal static readonly PropertyChangedEventArgs Progress = new PropertyChangedEventArgs("Progress");
     internal static readonly PropertyChangedEventArgs QuickFences = new PropertyChangedEventArgs("QuickFences");
-    /// <summary>
-    /// "RSSI" is all capitals, and a binding path written in any other case will not match it.
-    /// </summary>
     internal static readonly PropertyChangedEventArgs RSSI = new PropertyChangedEventArgs("RSSI");
     internal static readonly PropertyChangedEventArgs SearchCommand = new PropertyChangedEventArgs("SearchCommand");
     internal static readonly PropertyChangedEventArgs SelectedDays = new PropertyChangedEventArgs("SelectedDays");
@@ -142,9 +107,6 @@ internal static class PropertyChangedEventArgsCache
     internal static readonly PropertyChangedEventArgs Title = new PropertyChangedEventArgs("Title");
     internal static readonly PropertyChangedEventArgs TogglePassword = new PropertyChangedEventArgs("TogglePassword");
     internal static readonly PropertyChangedEventArgs TouchIdEnabled = new PropertyChangedEventArgs("TouchIdEnabled");
-    /// <summary>
-    /// The list ends here. A property with no entry in this class gets no cached instance.
-    /// </summary>
     internal static readonly PropertyChangedEventArgs Value = new PropertyChangedEventArgs("Value");
 
 
@@ -153,10 +115,6 @@ internal static class PropertyChangedEventArgsCache
 
 internal class ProcessedByFody
 {
-    /// <summary>
-    /// These constants are plain strings with no behaviour. Changing them does not affect how
-    /// notifications are raised.
-    /// </summary>
     internal const string FodyVersion = "2.4.2.0";
     internal const string PropertyChanged = "2.2.6.0";
 }

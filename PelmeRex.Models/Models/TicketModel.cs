@@ -19,8 +19,6 @@ namespace PelmeRex.Models.Models
         {
             get
             {
-                // Any Id of zero or below counts as unsaved and shows as "Nieuw"; Id 42 shows as
-                // "Ticket 42".
                 return Id <= 0 ? "Nieuw" : $"Ticket {Id}";
             }
         }

@@ -131,9 +131,8 @@ namespace PelmeRex.PCL.BaseClasses
                 {
                     return;
                 }
-                // Off-center by more than 0.003 degrees on either axis counts as a user pan, e.g.
-                // target latitude 52.000 and view 52.004 differ by 0.004. Camera moves made by
-                // CenterMap are excluded through _isBusy.
+                // Off-center by more than 0.003 degrees on either axis counts as a user pan. Camera
+                // moves made by CenterMap are excluded through _isBusy.
                 if (SetProperty(ref _visibleRegion, value))
                 {
                     if (!_isBusy && Initialized && (Math.Abs(CenterPosition.Latitude - _visibleRegion.Center.Latitude) > 0.003 || Math.Abs(CenterPosition.Longitude - _visibleRegion.Center.Longitude) > 0.003))

@@ -6,8 +6,7 @@ namespace PelmeRex.PCL.Controls
     public class ColorProgressBar : ProgressBar
     {
         /// <summary>
-        /// Defaults to Violet when no colour is set; the platform renderer is expected to apply
-        /// this colour to the bar.
+        /// Defaults to Violet when no colour is set.
         /// </summary>
         public static BindableProperty BarColorProperty = BindableProperty.Create(nameof(BarColor),typeof(Color),typeof(ColorProgressBar),Color.Violet);
 

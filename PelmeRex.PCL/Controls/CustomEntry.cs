@@ -33,8 +33,6 @@ namespace PelmeRex.PCL.Controls
 
         public CustomEntry()
         {
-            // Subscribed once in the constructor; the handler is never removed, which matches the
-            // lifetime of the control.
             Completed += OnCompleted;
         }
         #endregion

@@ -9,7 +9,6 @@ namespace PelmeRex.PCL.Controls
 
         public CustomMap()
         {
-            // The map type is bound to a MapType property on the binding context.
             SetBinding(MapTypeProperty, new Binding("MapType"));
 
             UiSettings.MyLocationButtonEnabled = false;

@@ -21,7 +21,7 @@ namespace PelmeRex.PCL.Controls
         protected override void OnSizeAllocated(double width, double height)
         {
             base.OnSizeAllocated(width, height);
-            // Half the width makes the corners meet, e.g. 50 wide gives radius 25.
+            // Half the width makes the corners meet.
             BorderRadius = (int)width / 2;
         }
     }

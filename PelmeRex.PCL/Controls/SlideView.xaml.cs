@@ -77,8 +77,6 @@ namespace PelmeRex.PCL.Controls
             {
                 // Shown before sliding so the slide-in is visible.
                 view.IsVisible = true;
-                // Page 800 high and DefaultHeight 300 leave the panel 500 below its layout
-                // position, showing 300.
                 await view.TranslateTo(0, Application.Current.MainPage.Height - view.DefaultHeight, 250, Easing.SinOut);
                 newValue = false;
             }

@@ -12,7 +12,6 @@ namespace PelmeRex.PCL.Converters
         /// </summary>
         public object Convert(object value, Type targetType, Object parameter, CultureInfo culture)
         {
-            // The value must be a bool.
             return (bool) value ? "list_check.png" : "list_false.png";
         }
 

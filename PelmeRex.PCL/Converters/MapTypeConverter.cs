@@ -15,7 +15,7 @@ namespace PelmeRex.PCL.Converters
         /// </summary>
         public object Convert(object value, Type targetType, Object parameter, CultureInfo culture)
         {
-            // The value must be a MapType; Normal and any other value fall through to "Standaard".
+            // The value must be a MapType; Street and any other value fall through to "Standaard".
             MapType type = (MapType)value;
 
             // Labels are Dutch to match the rest of the interface; convert back is not supported,

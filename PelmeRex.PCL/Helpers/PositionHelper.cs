@@ -8,8 +8,8 @@ namespace PelmeRex.PCL.Helpers
         #region Methods
 
         /// <summary>
-        /// A plain average of latitudes and longitudes, for example (52,4) and (54,6) give (53,5).
-        /// It ignores the 180° meridian, and an empty collection gives NaN.
+        /// A plain average of latitudes and longitudes. It ignores the 180° meridian, and an empty
+        /// collection gives NaN.
         /// </summary>
         internal static Position GetCenter(IReadOnlyCollection<Position> points)
         {

@@ -28,7 +28,7 @@ namespace PelmeRex.PCL.Models
             get
             {
                 // Levels 50 and up show green, 25 to 49 orange, and anything below 25, including
-                // negative values, red; for example 49 gives orange.
+                // negative values, red.
                 if (BatteryLevel >= 50)
                 {
                     return "battery_green.png";

@@ -46,8 +46,7 @@ namespace PelmeRex.PCL.Models
         }
 
         /// <summary>
-        /// A ticket without a server id, that is 0 or below, is shown as new; for example Id 42
-        /// gives "Ticket 42".
+        /// A ticket without a server id, that is 0 or below, is shown as new.
         /// </summary>
         public string Title => Id > 0 ? $"Ticket {Id}" : "Nieuw";
             

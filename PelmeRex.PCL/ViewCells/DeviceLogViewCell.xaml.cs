@@ -9,7 +9,6 @@ namespace PelmeRex.PCL.ViewCells
     {
         public DeviceLogViewCell()
         {
-            // Builds the grid from XAML; LabelGeneral must come from application resources.
             InitializeComponent();
         }
     }

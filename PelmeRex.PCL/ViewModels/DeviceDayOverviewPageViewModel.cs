@@ -186,8 +186,7 @@ namespace PelmeRex.PCL.ViewModels
 		#region Commands
 		public Command LoadDataCommand => new Command(async () =>
 		{
-			// LoadData hides the progress dialog but never shows it, so every caller shows it
-			// first.
+			// LoadData hides the progress dialog but never shows it, so it is shown first.
 			_dialog.ShowProgressDialog("Bezig met laden...", null);
 			await LoadData();
             IsDetailsVisible = false;

@@ -133,8 +133,8 @@ namespace PelmeRex.PCL.ViewModels
                 // 3, 4.
                 items.Insert(2, row);
             }
-            // Insert needs the server list to hold at least two rows (three without the article 9
-            // row isn't needed, two is); a shorter list makes Insert throw.
+            // Insert needs the server list to hold at least two rows; a shorter list makes Insert
+            // throw.
             items.Insert(article9Data.IsEnabled ? 3 : 2, new DeviceDetailModel
             {
                 Key = "Log overzicht",

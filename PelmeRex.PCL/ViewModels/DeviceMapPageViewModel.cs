@@ -283,8 +283,7 @@ namespace PelmeRex.PCL.ViewModels
                 // this class has a string tag, so ToString matches the tag text.
                 if (args.Pin.Tag.ToString() == "device" && QuickFences.Count == 0)
                 {
-                    // The same call also removes the fence in DeleteQuickfence. The result alone
-                    // tells the caller whether the request succeeded.
+                    // The same call also removes the fence in DeleteQuickfence.
                     var success = await AppServices.EditQuickFence(_deviceViewModel.Id);
                     if (success)
                     {
@@ -429,8 +428,8 @@ namespace PelmeRex.PCL.ViewModels
                 _deviceViewModel = (DeviceViewModel)parameters["device"];
                 Title = _deviceViewModel.Label;
             }
-            // This dialog is hidden only by the first completed refresh in OnAppearing, once
-            // Initialized is still false there.
+            // This dialog is hidden only by the first completed refresh in OnAppearing, while
+            // Initialized is still false.
             if (!Initialized)
             {
                 _dialog.ShowProgressDialog("Bezig met laden...", null);

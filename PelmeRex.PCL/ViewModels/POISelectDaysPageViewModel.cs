@@ -56,8 +56,6 @@ namespace PelmeRex.PCL.ViewModels
                 this.IsSaterdaySelected ? "1" : "0",
                 this.IsSundaySelected ? "1" : "0"
             };
-            // The array is added before the base call, so it is already present when the previous
-            // page reads the parameters.
             parameters.Add("selectedDays", selectedDays);
             base.OnNavigatedFrom(parameters);
         }

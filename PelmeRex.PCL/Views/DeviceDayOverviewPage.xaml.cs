@@ -6,7 +6,6 @@ namespace PelmeRex.PCL.Views
 	{
 		public DeviceDayOverviewPage()
 		{
-			// Loads the XAML; Prism autowiring attaches the view model.
 			InitializeComponent();
 		}
 	}

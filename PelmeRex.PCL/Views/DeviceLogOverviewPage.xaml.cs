@@ -8,7 +8,6 @@ namespace PelmeRex.PCL.Views
     {
         public DeviceLogOverviewPage()
         {
-            // Builds the XAML layout; Prism autowires the view model, so none is set here.
             InitializeComponent();
         }
    }

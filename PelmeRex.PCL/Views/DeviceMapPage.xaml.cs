@@ -13,7 +13,6 @@ namespace PelmeRex.PCL.Views
 	{
 		public DeviceMapPage ()
 		{
-			// Loading the XAML applies AutowireViewModel, so Prism sets the BindingContext here.
 			InitializeComponent ();
 		}
 	}

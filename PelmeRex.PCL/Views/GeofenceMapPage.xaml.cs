@@ -9,7 +9,6 @@ namespace PelmeRex.PCL.Views
     {
         public GeofenceMapPage()
         {
-            // Loads the XAML; map pins, outlines and camera bind to the view model.
             InitializeComponent();
         }
 	}

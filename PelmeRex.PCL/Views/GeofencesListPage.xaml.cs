@@ -9,7 +9,6 @@ namespace PelmeRex.PCL.Views
 	{
 		public GeofencesListPage ()
 		{
-			// Builds the list and toolbar; Prism's AutowireViewModel supplies the binding context.
 			InitializeComponent();
 		}
 	}

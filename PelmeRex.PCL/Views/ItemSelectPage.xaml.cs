@@ -4,7 +4,6 @@ namespace PelmeRex.PCL.Views
     {
         public ItemSelectPage()
         {
-            // Builds the XAML list, whose bindings resolve against the Prism-wired view model.
             InitializeComponent();
         }
     }

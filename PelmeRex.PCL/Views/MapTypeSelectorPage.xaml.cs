@@ -7,9 +7,6 @@ namespace PelmeRex.PCL.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MapTypeSelectorPage : ContentPageBase
     {
-        /// <summary>
-        /// Prism autowiring in the XAML sets the binding context, not this constructor.
-        /// </summary>
         public MapTypeSelectorPage()
         {
             InitializeComponent();

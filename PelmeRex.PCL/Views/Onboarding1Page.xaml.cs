@@ -7,7 +7,6 @@ namespace PelmeRex.PCL.Views
     {
         public Onboarding1Page()
         {
-            // Loads the XAML, where Prism autowires the view model that supplies AgreeCommand.
             InitializeComponent();
 
             //Hide Navigation Bar

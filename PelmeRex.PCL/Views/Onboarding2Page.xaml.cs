@@ -7,7 +7,6 @@ namespace PelmeRex.PCL.Views
     {        
 		public Onboarding2Page ()
 		{
-			// Loading the XAML also autowires the view model these bindings use.
 			InitializeComponent();
             NavigationPage.SetHasNavigationBar(this, false);
         }

@@ -14,8 +14,6 @@ namespace PelmeRex.PCL.Views
         /// </summary>
         public POIDetailsPage()
         {
-            // Builds the XAML layout, which also attaches the view model through Prism's
-            // AutowireViewModel.
             InitializeComponent();
         }
     }

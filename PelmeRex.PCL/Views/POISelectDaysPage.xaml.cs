@@ -9,7 +9,6 @@ namespace PelmeRex.PCL.Views
     {
         public POISelectDaysPage()
         {
-            // Loads the XAML day list; Prism's autowiring also attaches the view model here.
             InitializeComponent();
 
             this.Title = "Dag(en)";

@@ -9,7 +9,6 @@ namespace PelmeRex.PCL.Views
     {
         public POITypePage()
         {
-            // The XAML's Prism autowiring supplies the view model, so none is set here.
             InitializeComponent();
         }
     }

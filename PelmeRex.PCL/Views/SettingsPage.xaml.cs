@@ -6,7 +6,6 @@ namespace PelmeRex.PCL.Views
     {
         public SettingsPage()
         {
-            // Loads the XAML, whose AutowireViewModel setting attaches the view model.
             InitializeComponent();
         }
     }

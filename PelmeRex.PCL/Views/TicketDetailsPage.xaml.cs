@@ -6,7 +6,6 @@ namespace PelmeRex.PCL.Views
     {
         public TicketDetailsPage()
         {
-            // Loads the XAML; bindings resolve against the view model Prism autowires.
             InitializeComponent();
         }
     }

@@ -8,7 +8,6 @@ namespace PelmeRex.PCL.Views
 	{
 		public TicketMessagesListPage()
 		{
-			// Builds the XAML view; Prism's AutowireViewModel supplies the binding context.
 			InitializeComponent();
 		}
 	}

@@ -9,7 +9,6 @@ namespace PelmeRex.PCL.Views
 	{
 		public TicketNewPage ()
 		{
-			// Loading the XAML also sets the view model through Prism autowiring.
 			InitializeComponent ();
 		}
 	}
