@@ -13,9 +13,14 @@ namespace Plugin.Connectivity
 
     internal class TcpConnectivity : IConnectivity
     {
-        /// <summary>Any failure (unknown host, refused, bad port, timeout) answers false.</summary>
+        /// <summary>
+        /// Any failure (unknown host, refused, bad port, timeout) answers false. As on a phone, the
+        /// answer never comes before the caller has returned, even where a refused connect fails at
+        /// once (a page that loads in OnNavigatingTo is pushed first).
+        /// </summary>
         public async Task<bool> IsRemoteReachable(string host, int port = 80, int msTimeout = 5000)
         {
+            await Task.Yield();
             host = HostOf(host);
             if (string.IsNullOrEmpty(host))
             {
